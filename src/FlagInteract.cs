@@ -40,6 +40,7 @@ if(collision.gameObject.tag == "Flag"){
 
     public void Pause(bool input)
     {
+        paused = input;
     }
 
 }

@@ -58,11 +58,11 @@ public class Projectile : MonoBehaviour
         {
             if (x.connectedBody.gameObject == GetComponent<Gravity>().attractedTo)
             {
-                Destroy(x);
+                DestroyImmediate(x);
             }
         }
-        // The partner's object gets gravity back only when it holds no other joints. Destroy takes
-        // effect at the end of the frame, so a joint destroyed above is still counted here.
+        // The partner's object gets gravity back only when it holds no other joints. The joint
+        // above is removed at once, so it is not counted here.
         if ((dummyObject.GetComponents<ArtificialGravity>().Length > 0) && (dummyObject.GetComponents<FixedJoint>().Length == 0))
         {
             dummyObject.GetComponent<ArtificialGravity>().gravityOn = true;

@@ -27,6 +27,8 @@ public class anim_piranha_tile : MonoBehaviour {
 	}
 
 	public void LaunchPiranha(){
-		
+		// Releases the copy, unfrozen and shown, as a completed rivet pair does.
+		dummyPiranha.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
+		dummyPiranha.GetComponentInChildren<SkinnedMeshRenderer> ().enabled = true;
 	}
 }

@@ -11,10 +11,9 @@ public class running : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Translate defaults to local space, so passing transform.forward turns the move direction
-		// twice when the object is rotated.
+		// Translate defaults to local space, so the object's own forward is Vector3.forward.
 		if(onfire){
-			transform.Translate (transform.forward * Time.deltaTime * speed);
+			transform.Translate (Vector3.forward * Time.deltaTime * speed);
 		}
 	}
 }

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// A storm block flies at its point and falls once it is there.
+/// </summary>
+public class Anim_storm_fall : MonoBehaviour
+{
+	Vector3 point;
+
+	// Update is called once per frame
+	void Update()
+	{
+		// Within half the block's size of the point.
+		if ((transform.position - point).magnitude < 1.5f)
+		{
+			GetComponent<Rigidbody>().useGravity = true;
+		}
+	}
+
+	public void SetPoint(Vector3 input)
+	{
+		point = input;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The child of a character that marks where its gravity jump goes.
+/// </summary>
+public class JumpTarget : MonoBehaviour
+{
+}

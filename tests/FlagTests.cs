@@ -1,0 +1,96 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 5 and 14: pausing input, and flags.
+public class FlagTests : Scene
+{
+    static GameObject Flag(Vector3 position)
+    {
+        GameObject flag = Make("Flag", position);
+        flag.tag = "Flag";
+        flag.AddComponent<BoxCollider>().isTrigger = true;
+        flag.GetComponent<BoxCollider>().size = Vector3.one * 2;
+        flag.AddComponent<FlagLocation>().ring = Engine.MakePrefab(new GameObject("Ring"));
+        GameObject cube = Arena.Child(flag, "FlagCube", Vector3.zero);
+        cube.AddComponent<BoxCollider>().isTrigger = true;
+        cube.AddComponent<FlagCube>();
+        return flag;
+    }
+
+    static FlagInteract Carrier(GameObject body)
+    {
+        FlagInteract grab = body.AddComponent<FlagInteract>();
+        grab.flagGrab = new GameObject("GrabPrompt");
+        grab.flagGrab.SetActive(false);
+        return grab;
+    }
+
+    static int Rings(GameObject flag) => flag.GetComponentsInChildren<Transform>().Count(t => t.name == "Ring(Clone)");
+
+    [Fact]
+    public void PausedPlayerNeitherFiresNorGrabs()
+    {
+        Arena arena = Arena.Build();
+        FlagInteract grab = Carrier(arena.Player);
+        GameObject flag = Flag(arena.Player.transform.position + Vector3.forward * 0.5f);
+        Frames(2);
+        arena.Player.GetComponent<PlayerScript>().Pause(true);
+        grab.Pause(true);
+        Camera.main.transform.LookAt(arena.Blocks[0].transform.position);
+        Press(KeyCode.Mouse0);
+        Press(KeyCode.E);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Rivet"));
+        int rings = Rings(flag);
+        Frames(30);
+        Assert.True(Rings(flag) > rings);
+
+        grab.Pause(false);
+        Press(KeyCode.E);
+        rings = Rings(flag);
+        Frames(30);
+        Assert.Equal(rings, Rings(flag));
+    }
+
+    [Fact]
+    public void CarrierGrabsAFlagThatTrailsItUntilRiveted()
+    {
+        GameObject flag = Flag(new Vector3(0, 0, 5));
+        GameObject carrier = Make("Carrier");
+        Body(carrier).gameObject.AddComponent<BoxCollider>();
+        FlagInteract grab = Carrier(carrier);
+        Frames(55);
+        Assert.Equal(2, Rings(flag));
+        Press(KeyCode.E);
+        carrier.transform.position = new Vector3(0, 0, 5);
+        Frames();
+        Assert.True(grab.flagGrab.activeSelf);
+        Press(KeyCode.E);
+        carrier.transform.position = new Vector3(10, 0, 0);
+        Frames(100);
+        GameObject cube = flag.GetComponentInChildren<FlagCube>().gameObject;
+        Assert.True((cube.transform.position - new Vector3(10, -1, -1)).magnitude < 0.01f);
+        Assert.False(grab.flagGrab.activeSelf);
+        Assert.Equal(2, Rings(flag));
+
+        cube.GetComponent<FlagCube>().RivetFlag();
+        Assert.False(cube.GetComponent<BoxCollider>().isTrigger);
+        carrier.transform.position = new Vector3(20, 0, 0);
+        Frames(10);
+        Assert.True((cube.transform.position - new Vector3(10, -1, -1)).magnitude < 0.01f);
+    }
+
+    [Fact]
+    public void IndicatorFacesTheCameraAtASizeThatGrowsWithDistance()
+    {
+        GameObject view = Make("Camera", new Vector3(0, 0, -50));
+        view.tag = "MainCamera";
+        view.AddComponent<Camera>();
+        GameObject indicator = Arena.Child(Make("Flag"), "Indicator", Vector3.zero);
+        indicator.AddComponent<Flag_Face_Indicator>().scalar = 10;
+        Frames();
+        Assert.Equal(new Vector3(5, 5, 5), indicator.transform.localScale);
+        Assert.True(Vector3.Angle(indicator.transform.forward, Vector3.forward) < 0.1f);
+        Assert.True(Mathf.Abs(indicator.transform.position.y - 13.75f) < 0.01f);
+    }
+}

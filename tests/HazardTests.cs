@@ -32,11 +32,11 @@ public class HazardTests : Scene
         Magma(Vector3.zero);
         Magma(new Vector3(10, 0, 0));
         GameObject burning = Runner("Burning", new Vector3(0, 3, 0)), spared = Runner("Spared", new Vector3(10, 4, 0));
-        GameObject water = Arena.Solid("Water", new Vector3(10, 1.6f, 0), 1);
-        Body(water).velocity = Vector3.down;
+        GameObject water = Arena.Solid("Water", new Vector3(11.6f, 0, 0), 1);
+        Body(water).velocity = Vector3.left;
         water.AddComponent<Water>();
         burning.GetComponent<Rigidbody>().velocity = spared.GetComponent<Rigidbody>().velocity = Vector3.down * 2;
-        Frames(60);
+        Frames(80);
         Transform fire = Fire(burning);
         Assert.True(Near(fire.localPosition, new Vector3(0, 3.15f, -0.22f)));
         Assert.True(burning.GetComponent<Animator>().GetBool("onfire"));

@@ -131,6 +131,10 @@ public class RivetTests : Scene
         float start = (block.transform.position - post.transform.position).magnitude;
         Frames(10);
         Assert.True((block.transform.position - post.transform.position).magnitude < start - 1);
+        Frames(40);
+        Assert.True(block.GetComponent<TreasureTroveToken>().inTrove);
+        Assert.Equal("1", arena.PlayerGoal.GetComponentInChildren<ScoreDisplay>().GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("1", arena.Controller.GetComponent<PlayerControl>().playerScores[0].text);
     }
 
     [Fact]

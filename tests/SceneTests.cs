@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -75,14 +76,15 @@ public class SceneTests : Scene
         Assert.Equal(Color.red, look.color);
         Assert.Equal(Color.white, look.GetColor("_EmissionColor"));
         Assert.Equal(1.5f, DanceFloor_ChangeSpeed.animSpeed);
-        var levels = new HashSet<float>();
-        for (int i = 0; i < 30; i++)
+        var levels = new List<float>();
+        for (int i = 0; i < 100; i++)
         {
             Frames();
             Assert.InRange(light.intensity, 0, 3);
             levels.Add(light.intensity);
         }
-        Assert.True(levels.Count > 20);
+        Assert.True(levels.Distinct().Count() > 90);
+        Assert.InRange(levels.Skip(40).Average(), 1.2f, 1.8f);
         Assert.Equal(new Color(0, 1, 0), look.GetColor("_EmissionColor"));
 
         Press(KeyCode.RightArrow);

@@ -32,11 +32,8 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original) => Engine.Clone(original, null);
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
             Instantiate(original, position, rotation, null);
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            GameObject copy = Engine.Clone(original, parent, position, rotation);
-            return copy;
-        }
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent) =>
+            Engine.Clone(original, parent, position, rotation);
 
         // As Unity: the object goes at the end of the frame.
         public static void Destroy(Object obj) { if (obj != null) Engine.destroyQueue.Add(obj); }
@@ -67,7 +64,6 @@ namespace UnityEngine
                 if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool inScene => !prefab && !destroyed;

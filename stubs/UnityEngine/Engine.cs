@@ -266,7 +266,8 @@ namespace UnityEngine
                 b.transform.position = start[b] + b.velocity * dt;
 
             Contacts(before);
-            foreach (Rigidbody[] group in moving) PushOut(group, moving);
+            Collider[] solid = Colliders.Where(c => !c.isTrigger).ToArray();
+            foreach (Rigidbody[] group in moving) PushOut(group, moving, solid);
         }
 
         static int Depth(Component c)
@@ -357,10 +358,9 @@ namespace UnityEngine
 
         // A moving body does not pass through a solid collider: its group is pushed out the
         // shortest way and loses its velocity into that surface.
-        static void PushOut(Rigidbody[] group, List<Rigidbody[]> moving)
+        static void PushOut(Rigidbody[] group, List<Rigidbody[]> moving, Collider[] solid)
         {
             var own = new HashSet<Rigidbody>(group);
-            Collider[] solid = Colliders.Where(c => !c.isTrigger).ToArray();
             foreach (Collider a in solid.Where(c => own.Contains(c.attachedRigidbody)).ToArray())
                 foreach (Collider b in solid.Where(c => !own.Contains(c.attachedRigidbody)).ToArray())
                 {

@@ -69,7 +69,6 @@ namespace UnityEngine
                 return (Center - ext, Center + ext);
             }
         }
-        internal bool Live => enabled && !destroyed && gameObject.inScene && gameObject.activeInHierarchy;
     }
 
     public class BoxCollider : Collider

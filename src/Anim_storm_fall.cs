@@ -10,8 +10,8 @@ public class Anim_storm_fall : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// Within half the block's size of the point.
-		if ((transform.position - point).magnitude < 1.5f)
+		// Within the block's size of the point, so a block that lands on its point counts.
+		if ((transform.position - point).magnitude < 3)
 		{
 			GetComponent<Rigidbody>().useGravity = true;
 		}

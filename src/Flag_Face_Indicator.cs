@@ -24,7 +24,7 @@ public class Flag_Face_Indicator : MonoBehaviour {
 		// gives infinity.
 		scaleRatio = (transform.position - camera.transform.position).magnitude;
 		scaleRatio /= scalar;
-		transform.Translate (camera.transform.up * (scaleRatio * 2.75f));
+		transform.Translate (camera.transform.up * (scaleRatio * 2.75f), Space.World);
 		transform.localScale = new Vector3 (scaleRatio, scaleRatio, scaleRatio);
 	}
 

@@ -99,7 +99,7 @@ public class JumpFinding : MonoBehaviour {
 							
 							
 							if(Mathf.Abs(dummyObject.transform.position.x) < 16 && Mathf.Abs(dummyObject.transform.position.y) < 16 && Mathf.Abs(dummyObject.transform.position.z) < 16){
-								dummyObject.transform.Translate(dummyObject.transform.up * 32);
+								dummyObject.transform.Translate(dummyObject.transform.up * 32, Space.World);
 							}
 
 							Physics.Raycast (dummyObject.transform.position, dummyObject.transform.up, out hitInfo, Mathf.Infinity);
@@ -168,7 +168,7 @@ public class JumpFinding : MonoBehaviour {
 
 
 							if(Mathf.Abs(dummyObject.transform.position.x) < 16 && Mathf.Abs(dummyObject.transform.position.y) < 16 && Mathf.Abs(dummyObject.transform.position.z) < 16){
-								dummyObject.transform.Translate(dummyObject.transform.up * 32);
+								dummyObject.transform.Translate(dummyObject.transform.up * 32, Space.World);
 							}
 
 							Physics.Raycast (dummyObject.transform.position, dummyObject.transform.up, out hitInfo, Mathf.Infinity);

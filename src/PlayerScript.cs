@@ -317,6 +317,11 @@ public class PlayerScript : MonoBehaviour
     {
         foreach (FixedJoint x in input.GetComponents<FixedJoint>())
         {
+            // A pair with both rivets on this object has already removed the other's joint.
+            if (x == null)
+            {
+                continue;
+            }
             if (x.connectedBody.gameObject.GetComponents<Projectile>().Length > 0)
             {
                 x.connectedBody.gameObject.GetComponent<Projectile>().DestroyThis();

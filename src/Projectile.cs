@@ -211,6 +211,10 @@ public class Projectile : MonoBehaviour
                     {
                         target.GetComponent<WreckingBall>().WreckingBallRivetTrackAdd(gameObject);
                     }
+                    else if (target.GetComponents<FlagCube>().Length > 0)
+                    {
+                        target.GetComponent<FlagCube>().RivetFlag();
+                    }
 
                     player.GetComponent<PlayerScript>().ProjectileHit(this.gameObject);
                 }

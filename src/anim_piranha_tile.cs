@@ -20,10 +20,10 @@ public class anim_piranha_tile : MonoBehaviour {
 		dummyPiranha = Instantiate (piranhaExemplar);
 		dummyPiranha.transform.position = transform.position;
 		// The rivet point sits 0.19 up and 0.096 forward of the copy's origin.
-		rivet.GetComponent<Projectile> ().AttachRivet (dummyPiranha, dummyPiranha.transform.position + dummyPiranha.transform.up * .19f + dummyPiranha.transform.forward * .096f, dummyPiranha.transform.up, player);
 		dummyPiranha.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezeAll;
 		rivet.GetComponent<MeshRenderer> ().enabled = false;
 		dummyPiranha.GetComponentInChildren<SkinnedMeshRenderer> ().enabled = false;
+		rivet.GetComponent<Projectile> ().AttachRivet (dummyPiranha, dummyPiranha.transform.position + dummyPiranha.transform.up * .19f + dummyPiranha.transform.forward * .096f, dummyPiranha.transform.up, player);
 	}
 
 	public void LaunchPiranha(){

@@ -96,6 +96,8 @@ public class CutsceneTests : Scene
         GameObject sky = Make("Sky", new Vector3(0, 60, 0));
         GameObject maker = Arena.Child(sky, "Maker", new Vector3(0, -10, 0));
         maker.AddComponent<ANIM_Block_Storm_Creation>().target = Make("Target");
+        // The point lies on the ground's top face.
+        Arena.Solid("Ground", new Vector3(0, -10, 0), 20);
         anim_block_storm_cloud cloud = maker.AddComponent<anim_block_storm_cloud>();
         cloud.blockMaker = maker;
         cloud.enabled = false;

@@ -51,9 +51,14 @@ public class ScoringTests : Scene
         Animator anim = arena.AI.GetComponent<Animator>();
         Assert.Equal(1, anim.GetFloat("MovementY"));
         Assert.False(anim.GetBool("jumping"));
-        arena.AI.transform.position = new Vector3(0, -60, 0);
+        // Off the cube on its side: the probe from the midpoint to the block is pushed 32 out along up.
+        arena.AI.transform.position = new Vector3(0, -40, 0);
+        arena.AI.transform.rotation = Quaternion.Euler(0, 0, 90);
         arena.AI.GetComponent<AIMovement>().rotationalOther = false;
-        Frames(520);
+        Frames();
+        Vector3 probe = (arena.Blocks[1].transform.position + new Vector3(0, -40, 0)) / 2 + Vector3.left * 32;
+        Assert.True((GameObject.Find("PointFind").transform.position - probe).magnitude < 0.5f);
+        Frames(519);
         Assert.Equal(0, anim.GetFloat("MovementY"));
         Assert.True(anim.GetBool("jumping"));
     }

@@ -357,7 +357,7 @@ namespace UnityEngine
         }
 
         // A moving body does not pass through a solid collider: its group is pushed out the
-        // shortest way and loses its velocity into that surface.
+        // shortest way, loses its velocity into that surface and slows along it by friction.
         static void PushOut(Rigidbody[] group, List<Rigidbody[]> moving, Collider[] solid)
         {
             var own = new HashSet<Rigidbody>(group);
@@ -371,7 +371,13 @@ namespace UnityEngine
                     foreach (Rigidbody r in group.OrderBy(Depth)) r.transform.position = start[r] + push;
                     Vector3 n = push.normalized;
                     foreach (Rigidbody r in group)
-                        if (Vector3.Dot(r.velocity, n) < 0) r.velocity -= n * Vector3.Dot(r.velocity, n);
+                    {
+                        float vn = Vector3.Dot(r.velocity, n);
+                        if (vn >= 0) continue;
+                        // Unity's default material has friction 0.6: the slide slows by 0.6 of the speed lost.
+                        Vector3 along = r.velocity - n * vn;
+                        r.velocity = along * Math.Max(0, 1 + 0.6f * vn / Math.Max(along.magnitude, 1e-6f));
+                    }
                 }
         }
     }

@@ -11,6 +11,7 @@ namespace UnityEngine
     public class SerializeField : Attribute { }
 
     public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+    public enum Space { World, Self }
 
     public class Object
     {
@@ -216,8 +217,9 @@ namespace UnityEngine
             }
         }
 
-        // Local space, as Unity's default Space.Self.
-        public void Translate(Vector3 translation) => position += rotation * translation;
+        // Local space by default, as Unity's Space.Self.
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
+            position += relativeTo == Space.World ? translation : rotation * translation;
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {

@@ -84,7 +84,18 @@ namespace UnityEngine
 
     public class FixedJoint : Component
     {
-        public Rigidbody connectedBody;
+        Rigidbody body;
+        // As Unity: reading a destroyed joint throws.
+        public Rigidbody connectedBody
+        {
+            get => destroyed ? throw new MissingReferenceException("The FixedJoint has been destroyed") : body;
+            set => body = value;
+        }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public struct RaycastHit

@@ -14,8 +14,8 @@ public class ANIM_falling_right : MonoBehaviour
         rb = GetComponent<Rigidbody>();
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called once per physics step
+    void FixedUpdate()
     {
         rb.AddForce(new Vector3(9.8f, 0, 0));
     }

@@ -15,8 +15,8 @@ public class Anim_Artificial_Gravity : MonoBehaviour
         rb = GetComponent<Rigidbody>();
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called once per physics step
+    void FixedUpdate()
     {
         rb.AddForce((planet.transform.position - transform.position).normalized * 19.6f);
     }

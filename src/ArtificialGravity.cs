@@ -31,8 +31,8 @@ public class ArtificialGravity : MonoBehaviour {
 
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 		switch (currentMap) {
 		case playerMovementt.Map.cube:
 			gravity = Vector3.zero;

@@ -17,8 +17,8 @@ public class Gravity : MonoBehaviour {
 		rb = GetComponent<Rigidbody> ();
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 		if(attractedTo != null && mobile && on){
 			direction = attractedTo.transform.position - transform.position;
 			// A constant 150 acceleration toward the attractor, however far away it is.

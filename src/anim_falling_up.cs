@@ -7,11 +7,10 @@ public class anim_falling_up : MonoBehaviour {
 		rb = GetComponent<Rigidbody>();
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
 		
-		// Upward 9.8 force each frame, so the push depends on frame rate rather than physics
-		// steps.
+		// Upward 9.8 force each physics step, so the push does not depend on the frame rate.
 		rb.AddForce(new Vector3(0,9.8f,0));
 		print(rb.velocity);
 	}

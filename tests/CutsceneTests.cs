@@ -209,7 +209,7 @@ public class CutsceneTests : Scene
     public void CutsceneBodiesAreBoostedPulledAndPushed()
     {
         Rigidbody boost = Body(Make("Boost")), right = Body(Make("Right")), up = Body(Make("Up"));
-        Rigidbody pulled = Body(Make("Pulled", new Vector3(0, 10, 0))), follower = Body(Make("Follower"));
+        Rigidbody pulled = Body(Make("Pulled", new Vector3(0, 30, 0))), follower = Body(Make("Follower"));
         Rigidbody drifter = Body(Make("Drifter"));
         boost.gameObject.AddComponent<ANIM_block_boost>();
         right.gameObject.AddComponent<ANIM_falling_right>();
@@ -220,10 +220,14 @@ public class CutsceneTests : Scene
         drifter.gameObject.AddComponent<ANIM_start_drifting>();
         Frames(51);
         Assert.Equal(new Vector3(30, 0, 0), boost.velocity);
-        Assert.True(Mathf.Abs(right.velocity.x - 9.8f * Dt * 50) < 0.01f);
-        Assert.True(Mathf.Abs(up.velocity.y - 9.8f * Dt * 50) < 0.01f);
-        Assert.True(Mathf.Abs(pulled.velocity.y + 19.6f * Dt * 50) < 0.01f);
+        Assert.True(Mathf.Abs(right.velocity.x - 9.8f * Dt * 51) < 0.01f);
+        Assert.True(Mathf.Abs(up.velocity.y - 9.8f * Dt * 51) < 0.01f);
+        Assert.True(Mathf.Abs(pulled.velocity.y + 19.6f * Dt * 51) < 0.01f);
         Assert.True((follower.transform.position - new Vector3(4, 0, 0)).magnitude < 2);
+        // Twice the frame rate leaves each push its force times the time.
+        Vector3 pushed = new Vector3(right.velocity.x, up.velocity.y, pulled.velocity.y);
+        Frames(50, Dt / 2);
+        Assert.True((new Vector3(right.velocity.x, up.velocity.y, pulled.velocity.y) - pushed - new Vector3(4.9f, 4.9f, -9.8f)).magnitude < 0.01f);
         Press(KeyCode.E);
         Frames();
         Assert.True((drifter.velocity - new Vector3(60, 0, 0)).magnitude < 0.01f);

@@ -46,6 +46,10 @@ public class GravityTests : Scene
         Assert.Equal(Vector3.zero, inside.gravity);
         Assert.True(Near(off.GetComponent<Rigidbody>().velocity, new Vector3(0, -49 * Dt, 0)));
         Assert.True(face.GetComponent<Rigidbody>().velocity.x < 0);
+        // Twice the frame rate keeps the pull at 49 a second.
+        float before = outward.GetComponent<Rigidbody>().velocity.y;
+        Frames(50, Dt / 2);
+        Assert.True(Mathf.Abs(outward.GetComponent<Rigidbody>().velocity.y - before - 24.5f) < 0.01f);
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: the engine's own loop, which Unity runs and a scene triggers.
-// Engine is stand-in-only: it runs one frame (starts, one physics step with its contacts, Update,
-// LateUpdate, end-of-frame destroys), presses keys and sets axes for the next frame, makes a
-// prefab, copies objects as Instantiate does, sends messages by name and empties the scene.
+// Engine is stand-in-only: it runs one frame (starts, the fixed 0.02 s physics steps that are due,
+// each with FixedUpdate and its contacts, Update, LateUpdate, end-of-frame destroys), presses keys
+// and sets axes for the next frame, makes a prefab, copies objects as Instantiate does, sends
+// messages by name and empties the scene.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +18,8 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        const float FixedStep = 0.02f;
+        static float unstepped;
         const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         /// <summary>Exceptions thrown by scripts' messages: Unity logs them and goes on.</summary>
@@ -46,7 +49,7 @@ namespace UnityEngine
             Input.pressed.Clear();
             Input.axes.Clear();
             NetworkServer.spawned.Clear();
-            Time.deltaTime = 0;
+            Time.deltaTime = unstepped = 0;
         }
 
         public static void Frame(float deltaTime)
@@ -61,16 +64,28 @@ namespace UnityEngine
                     m.started = true;
                     Send(m, "Start");
                 }
-            Step(deltaTime);
-            foreach (string message in new[] { "Update", "LateUpdate" })
-                foreach (MonoBehaviour m in Scripts())
-                    if (m.started && m.isActiveAndEnabled) Send(m, message);
+            // As Unity: physics runs in fixed steps, as many as the time since the last one holds.
+            for (unstepped += deltaTime; unstepped >= FixedStep * 0.999f; unstepped -= FixedStep)
+            {
+                Time.deltaTime = FixedStep;
+                Broadcast("FixedUpdate");
+                Step(FixedStep);
+            }
+            Time.deltaTime = deltaTime;
+            Broadcast("Update");
+            Broadcast("LateUpdate");
             while (destroyQueue.Count > 0)
             {
                 Object[] queued = destroyQueue.ToArray();
                 destroyQueue.Clear();
                 foreach (Object o in queued) DestroyNow(o);
             }
+        }
+
+        static void Broadcast(string message)
+        {
+            foreach (MonoBehaviour m in Scripts())
+                if (m.started && m.isActiveAndEnabled) Send(m, message);
         }
 
         static MonoBehaviour[] Scripts() => Active.SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(m => m.enabled).ToArray();

@@ -17,10 +17,9 @@ public class ANIM_rivet_parent_disconnect : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Mouse0))
+        // A click whose ray hits nothing does nothing.
+        if (Input.GetKeyDown(KeyCode.Mouse0) && Physics.Raycast(transform.position, transform.forward, out hit, Mathf.Infinity))
         {
-            Physics.Raycast(transform.position, transform.forward, out hit, Mathf.Infinity);
-            // When the ray hits nothing, hit.collider is null and these calls throw.
             print(hit.collider);
             print(hit.collider.gameObject);
             if(hit.collider.gameObject.GetComponentsInParent<ANIM_Parent_placeholder>().Length > 0)

@@ -65,11 +65,11 @@ public class PlayerScript : MonoBehaviour
         
         if(!paused) 
         {
-			    if (Input.GetKeyDown(KeyCode.Mouse0))
+			    // Uses a ray from the main camera's centre with no layer mask, so hitInfo is the
+			    // first collider on screen, player and AI bodies included; a click at nothing
+			    // fires nothing.
+			    if (Input.GetKeyDown(KeyCode.Mouse0) && Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hitInfo, Mathf.Infinity))
 		        {
-		            // Uses a ray from the main camera's centre with no layer mask, so hitInfo is
-		            // the first collider on screen, player and AI bodies included.
-		            Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hitInfo, Mathf.Infinity);
 		            // If the ray hits the player or an AI body, the cast is redone with their
 		            // colliders turned off so the rivet lands on whatever is behind them.
 		            if(hitInfo.collider.gameObject.GetComponents<playerMovementt>().Length > 0){
@@ -77,15 +77,18 @@ public class PlayerScript : MonoBehaviour
 		            }else if(hitInfo.collider.gameObject.GetComponents<AIMovement>().Length > 0){
 		            	hitInfo = RecursiveColliderFlicker();
 		            }
-		            // The rivet's pitch comes from the camera and its yaw from this object, and
-		            // roll is always zero.
-		            dummyRivet = Instantiate(projectile, hitInfo.point, Quaternion.Euler(Camera.main.transform.eulerAngles.x, transform.eulerAngles.y, 0));
-		            // The tile gets the rivet before AttachRivet runs, so the tile sees it while
-		            // it is still unattached.
-		            if(hitInfo.collider.gameObject.GetComponents<anim_piranha_tile>().Length > 0){
-		            	hitInfo.collider.gameObject.GetComponent<anim_piranha_tile>().AttachRivet(dummyRivet, this.gameObject);
+		            if (hitInfo.collider != null)
+		            {
+		                // The rivet's pitch comes from the camera and its yaw from this object, and
+		                // roll is always zero.
+		                dummyRivet = Instantiate(projectile, hitInfo.point, Quaternion.Euler(Camera.main.transform.eulerAngles.x, transform.eulerAngles.y, 0));
+		                // The tile gets the rivet before AttachRivet runs, so the tile sees it while
+		                // it is still unattached.
+		                if(hitInfo.collider.gameObject.GetComponents<anim_piranha_tile>().Length > 0){
+		                	hitInfo.collider.gameObject.GetComponent<anim_piranha_tile>().AttachRivet(dummyRivet, this.gameObject);
+		                }
+		                dummyRivet.GetComponent<Projectile>().AttachRivet(hitInfo.collider.gameObject, hitInfo.point, hitInfo.normal, this.gameObject);
 		            }
-		            dummyRivet.GetComponent<Projectile>().AttachRivet(hitInfo.collider.gameObject, hitInfo.point, hitInfo.normal, this.gameObject);
 		        }
 
 		        // The toggle works only while grounded, and it only switches when the current mask
@@ -112,8 +115,11 @@ public class PlayerScript : MonoBehaviour
 
     public void LaunchRivet(){
 		// Same as a click-fire but cast from cam rather than Camera.main, with no check for player
-		// or AI bodies in the way.
-		Physics.Raycast(cam.transform.position, cam.transform.forward, out hitInfo, Mathf.Infinity);
+		// or AI bodies in the way; a cast at nothing fires nothing.
+		if (!Physics.Raycast(cam.transform.position, cam.transform.forward, out hitInfo, Mathf.Infinity))
+		{
+			return;
+		}
         dummyRivet = Instantiate(projectile, hitInfo.point, Quaternion.Euler(cam.transform.eulerAngles.x, transform.eulerAngles.y, 0));
         dummyRivet.GetComponent<Projectile>().AttachRivet(hitInfo.collider.gameObject, hitInfo.point, hitInfo.normal, this.gameObject);
         print(hitInfo.collider.gameObject);
@@ -354,19 +360,22 @@ public class PlayerScript : MonoBehaviour
     /// </summary>
     private RaycastHit RecursiveColliderFlicker(){
     	RaycastHit sideCast;
-    	Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out sideCast, Mathf.Infinity);
+    	if (!Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out sideCast, Mathf.Infinity))
+    	{
+    		return sideCast;
+    	}
         print(sideCast.collider.gameObject);
         if(sideCast.collider.gameObject.GetComponents<AIMovement>().Length > 0){
         	sideCast.collider.gameObject.GetComponent<AIMovement>().FlickerColliders(true);
         	RaycastHit newSideCast = RecursiveColliderFlicker();
         	sideCast.collider.gameObject.GetComponent<AIMovement>().FlickerColliders(false);
-        	print(newSideCast.collider.gameObject);
+        	print(newSideCast.collider);
         	return newSideCast;
         }else if(sideCast.collider.gameObject.GetComponents<playerMovementt>().Length > 0){
         	sideCast.collider.gameObject.GetComponent<playerMovementt>().FlickerColliders(true);
         	RaycastHit newSideCast = RecursiveColliderFlicker();
         	sideCast.collider.gameObject.GetComponent<playerMovementt>().FlickerColliders(false);
-        	print(newSideCast.collider.gameObject);
+        	print(newSideCast.collider);
         	return newSideCast;
         }else{
         	return sideCast;

@@ -17,7 +17,7 @@ public class Projectile : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        rb = GetComponent<Rigidbody>();
     }
 
     // Update is called once per frame

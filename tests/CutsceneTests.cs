@@ -81,6 +81,8 @@ public class CutsceneTests : Scene
         GameObject shooter = Make("Shooter");
         shooter.AddComponent<ANIM_rivet_parent_disconnect>();
         Frames();
+        shooter.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Press(KeyCode.Mouse0);
         shooter.transform.rotation = Quaternion.Euler(0, 180, 0);
         Press(KeyCode.Mouse0);
         Assert.Equal(holder.transform, group.transform.parent);

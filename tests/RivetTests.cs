@@ -103,6 +103,15 @@ public class RivetTests : Scene
         Click(arena.Blocks[0].transform.position);
         Assert.Equal(arena.Blocks[0], Rivets().Single().rivetedObject);
         Assert.True(arena.AI.GetComponent<BoxCollider>().enabled);
+
+        // The sky, a body with nothing behind it, or LaunchRivet at the sky fire no rivet; a rivet
+        // not yet attached flies on.
+        Object.Instantiate(PlayerGun.projectile, new Vector3(0, 40, 0), Quaternion.identity);
+        Click(new Vector3(-8, 30, -9));
+        Click(new Vector3(-8, 17.95f, -4));
+        Shoot(PlayerGun, new Vector3(-8, 30, -9));
+        Assert.Equal(2, Rivets().Length);
+        Assert.True(arena.AI.GetComponent<BoxCollider>().enabled);
     }
 
     [Fact]

@@ -348,9 +348,9 @@ public class AIMovement : MonoBehaviour
             // filler is applied as a local rotation before the tilt to the surface normal.
             transform.localRotation = filler;
             Physics.Raycast(transform.position + transform.up, -transform.up, out per, float.PositiveInfinity);
-            // The tilt turns about the right axis only, by the unsigned angle to the normal, so a
+            // The tilt turns about the right axis only, by the signed angle to the normal, so a
             // surface tilted sideways is not fully matched.
-            transform.RotateAround(transform.position, transform.right, Vector3.Angle(transform.up, per.normal));
+            transform.RotateAround(transform.position, transform.right, Vector3.SignedAngle(transform.up, per.normal, transform.right));
             gravity = -transform.up;
             floor = collision.gameObject;
             anim.applyRootMotion = true;

@@ -84,7 +84,7 @@ public class ANIM_block_slam : MonoBehaviour
             point = hit.point;
             // lookTarget stays false, so every later press runs this branch again and re-links
             // dummy to a new rivet.
-            lookRotation = Quaternion.LookRotation(target.transform.position - transform.position);
+            lookRotation = Quaternion.LookRotation(point - transform.position);
             lookTarget = false;
         }
     }

@@ -66,6 +66,8 @@ public class CutsceneTests : Scene
         Press(KeyCode.E);
         GameObject second = Rivets()[1];
         Assert.True(Mathf.Abs(second.transform.position.z - 20) < 0.01f);
+        Press(KeyCode.E);
+        Assert.True((Rivets()[2].transform.position - second.transform.position).magnitude < 0.5f);
         Frames(20);
         Assert.True(block.transform.position.z > 5.5f && block.transform.position.y > 0.5f);
     }

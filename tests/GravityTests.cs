@@ -89,6 +89,8 @@ public class GravityTests : Scene
         // A gravity jump pushes toward the jump icon and ends on a Wall that is not the floor.
         GameObject jumper = Arena.Character<AIMovement>("Jumper", new Vector3(0, 17, 0));
         AIMovement move = jumper.GetComponent<AIMovement>();
+        // Its box holds the start of the landing ray, which then finds the face below.
+        jumper.GetComponent<BoxCollider>().size = new Vector3(1, 2.1f, 1);
         GameObject wall = Arena.Solid("Wall", new Vector3(0, 17, 1.7f), 1);
         wall.AddComponent<Wall>();
         move.cam.tag = "MainCamera";
@@ -97,13 +99,17 @@ public class GravityTests : Scene
         Assert.True(Mathf.Abs(walker.transform.position.x - (15.9f + 9 * 0.824f * Dt)) < 0.001f);
         Assert.True(walker.transform.up.x > 0.02f);
 
+        // A pitched icon pitches the body; the landing tilts it back onto the face.
+        move.jumpIcon.transform.localRotation = Quaternion.Euler(20, 0, 0);
         jumper.SendMessage("GravJump");
         Assert.True(move.jumping);
         Frames();
         Assert.True(Near(jumper.GetComponent<Rigidbody>().velocity, Vector3.forward * 2, 0.1f));
-        Frames(20);
+        for (int i = 0; i < 20 && move.jumping; i++) Frames();
         Assert.False(move.jumping);
         Assert.Equal(wall, move.floor);
+        Assert.True(Near(jumper.transform.up, Vector3.up));
+        Frames(20);
 
         // Jump plays the gravity jump only in the gravity-jump view with the icon not red.
         Animator anim = jumper.GetComponent<Animator>();

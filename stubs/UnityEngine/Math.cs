@@ -59,6 +59,8 @@ namespace UnityEngine
             if (d < 1e-15f) return 0;
             return MathF.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
         }
+        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis) =>
+            Dot(axis, Cross(from, to)) < 0 ? -Angle(from, to) : Angle(from, to);
         public static void OrthoNormalize(ref Vector3 normal, ref Vector3 tangent)
         {
             normal = normal.normalized;

@@ -388,8 +388,8 @@ public class AIMovement : MonoBehaviour
         // This raycast result is never used.
         Physics.Raycast(cam.transform.position, cam.transform.forward, Mathf.Infinity, notJump);
         filler = Quaternion.LookRotation(jumpIcon.transform.forward, jumpIcon.transform.up);
-        // Each quaternion component is divided by 10, so filler is no longer unit length.
-        filler = new Quaternion(filler.x/10, filler.y/ 10, filler.z/ 10, filler.w/ 10);
+        // Each quaternion component is divided by 10, and normalizing keeps filler unit length.
+        filler = Quaternion.Normalize(new Quaternion(filler.x/10, filler.y/ 10, filler.z/ 10, filler.w/ 10));
 
         anim.applyRootMotion = false;
         jumping = true;

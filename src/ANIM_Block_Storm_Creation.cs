@@ -16,7 +16,7 @@ public class ANIM_Block_Storm_Creation : MonoBehaviour
         Vector3.OrthoNormalize(ref down, ref left);
         GameObject block = GameObject.CreatePrimitive(PrimitiveType.Cube);
         Vector3 forward = transform.forward;
-        Vector3.OrthoNormalize(ref left, ref forward);
+        Vector3.OrthoNormalize(ref down, ref left, ref forward);
         // The integer Random.Range excludes 10, so the offsets run from -10 to 9.
         block.transform.position = transform.position + left * Random.Range(-10, 10) + forward * Random.Range(-10, 10);
         block.transform.localScale = new Vector3(3, 3, 3);

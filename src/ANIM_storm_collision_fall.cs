@@ -26,9 +26,12 @@ public class ANIM_storm_collision_fall : MonoBehaviour
         if (!fallen && collision.gameObject.GetComponentsInParent<ANIM_storm_collision_fall_parent>().Length == 0)
         {
             GetComponentInParent<ANIM_storm_collision_fall_parent>().CollisionFall();
-            // The other body's velocity must be read, so the hitter needs a Rigidbody.
-            GetComponent<Rigidbody>().AddForce(collision.rigidbody.velocity * 20, ForceMode.Impulse);
-            print("COLLISION:" + collision.rigidbody.velocity);
+            // Only a hitter with a Rigidbody has a velocity to pass on.
+            if (collision.rigidbody != null)
+            {
+                GetComponent<Rigidbody>().AddForce(collision.rigidbody.velocity * 20, ForceMode.Impulse);
+                print("COLLISION:" + collision.rigidbody.velocity);
+            }
         }
     }
 

@@ -33,7 +33,7 @@ public class JumpFinding : MonoBehaviour {
 	void Start () {
 		iterator = 0;
 		cam = GetComponentInChildren<Camera> ().gameObject;
-		// A helper object persists across loads to hold jump probe positions.
+		// A helper object persists across loads to hold jump probe positions, until this AI goes.
 		dummyObject = new GameObject ();
 		dummyObject.name = "PointFind";
 		DontDestroyOnLoad (dummyObject);
@@ -190,6 +190,10 @@ public class JumpFinding : MonoBehaviour {
 			}
 
 		}
+	}
+
+	void OnDestroy () {
+		Destroy (dummyObject);
 	}
 
 	/// <summary>

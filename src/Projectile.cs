@@ -108,8 +108,8 @@ public class Projectile : MonoBehaviour
                     gameObject.transform.position = hitInfo.point;
                     gameObject.transform.rotation = Quaternion.LookRotation(hitInfo.normal);
                     // Moves the rivet 0.02 back along its new forward, the surface normal, so it
-                    // sits on the surface rather than inside it.
-                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward);
+                    // sits just inside the surface.
+                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward, Space.World);
 
                     dummyObject.AddComponent<FixedJoint>();
                     // The new joint is the last in the list, so its body is set by index.
@@ -134,7 +134,7 @@ public class Projectile : MonoBehaviour
                     connected = true;
                     gameObject.transform.position = hitInfo.point;
                     gameObject.transform.rotation = Quaternion.LookRotation(hitInfo.normal);
-                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward);
+                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward, Space.World);
                     rivetedObject = dummyObject;
                     player.GetComponent<PlayerScript>().ProjectileHit(this.gameObject);
 
@@ -192,7 +192,7 @@ public class Projectile : MonoBehaviour
                 {
                     gameObject.transform.position = point;
                     gameObject.transform.rotation = Quaternion.LookRotation(normal);
-                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward);
+                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward, Space.World);
 
                     target.AddComponent<FixedJoint>();
                     target.GetComponents<FixedJoint>()[target.GetComponents<FixedJoint>().Length - 1].connectedBody = rb;
@@ -227,7 +227,7 @@ public class Projectile : MonoBehaviour
                     connected = true;
                     gameObject.transform.position = point;
                     gameObject.transform.rotation = Quaternion.LookRotation(normal);
-                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward);
+                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward, Space.World);
 
                     rivetedObject = target;
 
@@ -267,7 +267,7 @@ public class Projectile : MonoBehaviour
                     connected = true;
                     gameObject.transform.position = point;
                     gameObject.transform.rotation = Quaternion.LookRotation(normal);
-                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward);
+                    gameObject.transform.Translate((-0.02f) * gameObject.transform.forward, Space.World);
                     rivetedObject = target;
                     player.GetComponent<PlayerScript>().ProjectileHit(this.gameObject);
                     if (rivetedObject != null)

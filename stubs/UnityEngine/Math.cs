@@ -66,6 +66,11 @@ namespace UnityEngine
             normal = normal.normalized;
             tangent = (tangent - normal * Dot(tangent, normal)).normalized;
         }
+        public static void OrthoNormalize(ref Vector3 normal, ref Vector3 tangent, ref Vector3 binormal)
+        {
+            OrthoNormalize(ref normal, ref tangent);
+            binormal = (binormal - normal * Dot(binormal, normal) - tangent * Dot(binormal, tangent)).normalized;
+        }
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
     }
 
@@ -100,6 +105,7 @@ namespace UnityEngine
             float m = MathF.Sqrt(Dot(this, this));
             return m < 1e-12f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
         }
+        public static Quaternion Normalize(Quaternion q) => q.Normalized();
 
         public static Quaternion Inverse(Quaternion q)
         {

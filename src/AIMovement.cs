@@ -254,7 +254,7 @@ public class AIMovement : MonoBehaviour
                 if (!grounded)
                 {
                     // 49 is five times 9.8.
-                    rb.AddForce(49f * gravity, ForceMode.Acceleration);
+                    rb.AddForce(49f * gravity * Time.deltaTime, ForceMode.VelocityChange);
                 }
                 grounded = IsGrounded();
 

@@ -66,8 +66,7 @@ public class JumpFinding : MonoBehaviour {
 						if(debug) print("object line of sight");
 						cam.GetComponent<TestAICameraSmooth> ().UpdateTargetRotation(Quaternion.LookRotation(targetObject.transform.position - cam.transform.position)) ;
 						// Fires only once the smoothed camera actually faces the block.
-						Physics.Raycast (cam.transform.position, cam.transform.forward, out hitInfo, Mathf.Infinity) ;
-						if(hitInfo.collider.gameObject == targetObject){
+						if(Physics.Raycast (cam.transform.position, cam.transform.forward, out hitInfo, Mathf.Infinity) && hitInfo.collider.gameObject == targetObject){
 							if(debug) print("object seen");
 							GetComponent<PlayerScript_AI>().LaunchRivet();
 							jumpTimer = 0;

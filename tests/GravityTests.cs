@@ -69,6 +69,9 @@ public class GravityTests : Scene
     {
         Cube();
         GameObject character = Arena.Character<playerMovementt>("Player", new Vector3(19, 0, 0));
+        // Twice the frame rate keeps its fall at 49 a second: eight half frames have pulled it.
+        Frames(11, Dt / 2);
+        Assert.True(Mathf.Abs(character.GetComponent<Rigidbody>().velocity.x + 49 * 8 * Dt / 2) < 0.01f);
         Frames(60);
         playerMovementt move = character.GetComponent<playerMovementt>();
         Assert.True(Near(character.transform.up, Vector3.right));

@@ -22,6 +22,8 @@ public class ScoringTests : Scene
     [Fact]
     public void AIRivetsTheNearestBlockIntoItsGoal()
     {
+        // Its camera starts at the sky and turns to the block.
+        arena.AI.GetComponentInChildren<Camera>().transform.localRotation = Quaternion.Euler(-40, 0, 0);
         StartAI();
         Assert.Equal(arena.Blocks[1], Finder.targetObject);
         for (int i = 0; i < 400 && Shown(arena.AIGoal) == ""; i++) Frames();

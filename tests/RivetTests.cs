@@ -144,7 +144,10 @@ public class RivetTests : Scene
         Assert.Equal(pair[0].gameObject, pair[1].GetComponent<Gravity>().attractedTo);
         Assert.False(GravityOn(block));
         float start = (block.transform.position - post.transform.position).magnitude;
-        Frames(10);
+        // At twice the frame rate the rivet's 150 a second, shared with the block, gives 7.5 in 0.1 s.
+        Frames(10, Dt / 2);
+        Assert.True(Mathf.Abs(block.GetComponent<Rigidbody>().velocity.magnitude - 7.5f) < 0.01f);
+        Frames(5);
         Assert.True((block.transform.position - post.transform.position).magnitude < start - 1);
         Frames(40);
         Assert.True(block.GetComponent<TreasureTroveToken>().inTrove);

@@ -25,6 +25,6 @@ public class Lobby : NetworkBehaviour
         instantiateObject.GetComponent<PlayerInfoUpdate>().SetPosition(new Vector2(0.95f, 0.95f - 0.15f * playerCount));
         playerCount++;
         // The count is raised before naming, so names start at "Player 1".
-        instantiateObject.GetComponentInChildren<PlayerInfoUpdate>().Networkname = "Player " + playerCount;
+        instantiateObject.GetComponentInChildren<PlayerInfoUpdate>().name = "Player " + playerCount;
     }
 }

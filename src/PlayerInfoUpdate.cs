@@ -10,16 +10,6 @@ public class PlayerInfoUpdate : NetworkBehaviour
 	[SyncVar]
 	public new string name;
 
-	/// <summary>
-	/// The property that Unity's networking generates for the name SyncVar, written out here
-	/// since nothing generates it.
-	/// </summary>
-	public string Networkname
-	{
-		get { return name; }
-		set { name = value; }
-	}
-
 	// Update is called once per frame
 	void Update()
 	{

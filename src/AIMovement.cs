@@ -19,7 +19,7 @@ public class AIMovement : MonoBehaviour
     public GameObject floor;
     public Quaternion targetRotationX;
     private Quaternion targetRotationY;
-    private Quaternion headRotation, filler;
+    private Quaternion headRotation, jumpRotation;
 
     private bool grounded;
     public float groundedDistance;
@@ -36,7 +36,7 @@ public class AIMovement : MonoBehaviour
 
     private int notJump;
 
-    RaycastHit per;
+    RaycastHit surfaceHit;
 
     private float currTime;
 
@@ -46,8 +46,8 @@ public class AIMovement : MonoBehaviour
 
     private Quaternion savedRotation;
 
-    Vector3 testVector2;
-    Vector3 testVector1;
+    Vector3 edgeToProjected;
+    Vector3 edgeToPosition;
 
     public GameObject jumpTargetPrefab;
 
@@ -119,7 +119,7 @@ public class AIMovement : MonoBehaviour
                     // The camera rotation is saved and put back, so turning the body during a jump
                     // leaves where the camera faces unchanged.
                     savedRotation = cam.transform.rotation;
-                    transform.rotation = Quaternion.Slerp(transform.rotation, filler, currTime / 2);
+                    transform.rotation = Quaternion.Slerp(transform.rotation, jumpRotation, currTime / 2);
                     cam.transform.rotation = savedRotation;
                 }
 
@@ -187,10 +187,9 @@ public class AIMovement : MonoBehaviour
                     if (rotateCheck == 2)
                     {
                         anim.applyRootMotion = false; //controlled by positioning rather than animation
-                        // testVector2 runs from the edge to the projected point, and testVector1
-                        // from the edge to the current position. Rotating the first onto the
-                        // second turns the body over the edge.
-                        testVector2 = projectedPoint - rotatePoint;
+                        // Rotating the edge-to-position vector onto the edge-to-projected vector
+                        // turns the body over the edge.
+                        edgeToProjected = projectedPoint - rotatePoint;
 
                         if (transform.position.x > 16)
                         {
@@ -232,9 +231,9 @@ public class AIMovement : MonoBehaviour
                             rotatePoint.z = transform.position.z;
                         }
 
-                        testVector1 = transform.position - rotatePoint;
+                        edgeToPosition = transform.position - rotatePoint;
 
-                        transform.rotation = Quaternion.FromToRotation(testVector1.normalized, testVector2.normalized) * transform.rotation;
+                        transform.rotation = Quaternion.FromToRotation(edgeToPosition.normalized, edgeToProjected.normalized) * transform.rotation;
                         // The position snaps to the projected point, because root motion was just
                         // turned off.
                         transform.position = projectedPoint;
@@ -244,8 +243,8 @@ public class AIMovement : MonoBehaviour
                     {
                         anim.applyRootMotion = true;
                         //find how to line it with the floor
-                        Physics.Raycast(transform.position, -transform.position.normalized, out per,Mathf.Infinity);
-                        transform.rotation = Quaternion.FromToRotation(transform.up, per.normal) * transform.rotation;
+                        Physics.Raycast(transform.position, -transform.position.normalized, out surfaceHit,Mathf.Infinity);
+                        transform.rotation = Quaternion.FromToRotation(transform.up, surfaceHit.normal) * transform.rotation;
                         gravity = -transform.up;
                     }
                 }
@@ -345,18 +344,19 @@ public class AIMovement : MonoBehaviour
             jumping = false;
             anim.SetBool("jumping", false);
             rb.angularVelocity = new Vector3(0, 0, 0);
-            // filler is applied as a local rotation before the tilt to the surface normal.
-            transform.localRotation = filler;
-            Physics.Raycast(transform.position + transform.up, -transform.up, out per, float.PositiveInfinity);
+            // The jump rotation is applied as a local rotation before the tilt to the surface
+            // normal.
+            transform.localRotation = jumpRotation;
+            Physics.Raycast(transform.position + transform.up, -transform.up, out surfaceHit, float.PositiveInfinity);
             // The tilt turns about the right axis only, by the signed angle to the normal, so a
             // surface tilted sideways is not fully matched.
-            transform.RotateAround(transform.position, transform.right, Vector3.SignedAngle(transform.up, per.normal, transform.right));
+            transform.RotateAround(transform.position, transform.right, Vector3.SignedAngle(transform.up, surfaceHit.normal, transform.right));
             gravity = -transform.up;
             floor = collision.gameObject;
             anim.applyRootMotion = true;
             headRotation = head.transform.localRotation;
             // The saved camera-gyro target takes on the jump rotation.
-            targetRotationX *= filler;
+            targetRotationX *= jumpRotation;
             if (GetComponents<JumpFinding>().Length > 0)
             { 
                 GetComponent<JumpFinding>().TurnOffJumping();
@@ -387,9 +387,9 @@ public class AIMovement : MonoBehaviour
     {
         // This raycast result is never used.
         Physics.Raycast(cam.transform.position, cam.transform.forward, Mathf.Infinity, notJump);
-        filler = Quaternion.LookRotation(jumpIcon.transform.forward, jumpIcon.transform.up);
-        // Each quaternion component is divided by 10, and normalizing keeps filler unit length.
-        filler = Quaternion.Normalize(new Quaternion(filler.x/10, filler.y/ 10, filler.z/ 10, filler.w/ 10));
+        jumpRotation = Quaternion.LookRotation(jumpIcon.transform.forward, jumpIcon.transform.up);
+        // Each quaternion component is divided by 10, and normalizing keeps it unit length.
+        jumpRotation = Quaternion.Normalize(new Quaternion(jumpRotation.x/10, jumpRotation.y/ 10, jumpRotation.z/ 10, jumpRotation.w/ 10));
 
         anim.applyRootMotion = false;
         jumping = true;

@@ -330,7 +330,7 @@ public class AIMovement : MonoBehaviour
     {
         // A landing counts only on a Wall that is not the current floor, so the surface that was
         // left cannot end the jump.
-        if (jumping && collision.gameObject.GetComponents<Wall>().Length > 0 && collision.gameObject != floor && jumping)
+        if (jumping && collision.gameObject.GetComponents<Wall>().Length > 0 && collision.gameObject != floor)
         {
             if(collision.gameObject.tag == "Cube")
             {
@@ -388,8 +388,6 @@ public class AIMovement : MonoBehaviour
         // This raycast result is never used.
         Physics.Raycast(cam.transform.position, cam.transform.forward, Mathf.Infinity, notJump);
         jumpRotation = Quaternion.LookRotation(jumpIcon.transform.forward, jumpIcon.transform.up);
-        // Each quaternion component is divided by 10, and normalizing keeps it unit length.
-        jumpRotation = Quaternion.Normalize(new Quaternion(jumpRotation.x/10, jumpRotation.y/ 10, jumpRotation.z/ 10, jumpRotation.w/ 10));
 
         anim.applyRootMotion = false;
         jumping = true;

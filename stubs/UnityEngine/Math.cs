@@ -105,7 +105,6 @@ namespace UnityEngine
             float m = MathF.Sqrt(Dot(this, this));
             return m < 1e-12f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
         }
-        public static Quaternion Normalize(Quaternion q) => q.Normalized();
 
         public static Quaternion Inverse(Quaternion q)
         {

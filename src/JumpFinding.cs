@@ -9,7 +9,7 @@ public class JumpFinding : MonoBehaviour {
 	public bool debug;
 	public Vector3 targetPoint;
 	RaycastHit hitInfo;
-	GameObject dummyObject;
+	GameObject pointFind;
 
 	bool start;
 
@@ -24,7 +24,7 @@ public class JumpFinding : MonoBehaviour {
 	int iterator;
 	float timer;
 
-	Vector3 dummyPoint;
+	Vector3 aimPoint;
 	float cubeTimer;
 	bool cubeTurn;
 
@@ -34,9 +34,9 @@ public class JumpFinding : MonoBehaviour {
 		iterator = 0;
 		cam = GetComponentInChildren<Camera> ().gameObject;
 		// A helper object persists across loads to hold jump probe positions, until this AI goes.
-		dummyObject = new GameObject ();
-		dummyObject.name = "PointFind";
-		DontDestroyOnLoad (dummyObject);
+		pointFind = new GameObject ();
+		pointFind.name = "PointFind";
+		DontDestroyOnLoad (pointFind);
 		targetRiveted = false;
 		jumping = false;
 		timer = 0;
@@ -93,26 +93,26 @@ public class JumpFinding : MonoBehaviour {
 							GetComponent<Animator>().SetFloat("MovementY", 0);
 							// Probe from the midpoint toward the block; inside the 16 cube it is
 							// pushed 32 out along up to clear the cube.
-							dummyObject.transform.position = ((targetObject.transform.position - transform.position) / 2) + transform.position;
-							dummyObject.transform.up = transform.up;
+							pointFind.transform.position = ((targetObject.transform.position - transform.position) / 2) + transform.position;
+							pointFind.transform.up = transform.up;
 							
 							
-							if(Mathf.Abs(dummyObject.transform.position.x) < 16 && Mathf.Abs(dummyObject.transform.position.y) < 16 && Mathf.Abs(dummyObject.transform.position.z) < 16){
-								dummyObject.transform.Translate(dummyObject.transform.up * 32, Space.World);
+							if(Mathf.Abs(pointFind.transform.position.x) < 16 && Mathf.Abs(pointFind.transform.position.y) < 16 && Mathf.Abs(pointFind.transform.position.z) < 16){
+								pointFind.transform.Translate(pointFind.transform.up * 32, Space.World);
 							}
 
-							Physics.Raycast (dummyObject.transform.position, dummyObject.transform.up, out hitInfo, Mathf.Infinity);
+							Physics.Raycast (pointFind.transform.position, pointFind.transform.up, out hitInfo, Mathf.Infinity);
 
 
 							cam.GetComponent<TestAICameraSmooth> ().UpdateTargetRotation(Quaternion.LookRotation(hitInfo.point - cam.transform.position));
-							dummyPoint = hitInfo.point;
-							Physics.Raycast (dummyObject.transform.position, cam.transform.forward, out hitInfo, Mathf.Infinity) ;
+							aimPoint = hitInfo.point;
+							Physics.Raycast (pointFind.transform.position, cam.transform.forward, out hitInfo, Mathf.Infinity) ;
 
-							if(debug) print("jump find: jumpTimer " + jumpTimer + " magnitude: " +(hitInfo.point - dummyPoint).magnitude);
+							if(debug) print("jump find: jumpTimer " + jumpTimer + " magnitude: " +(hitInfo.point - aimPoint).magnitude);
 
 							// Jumps when the aimed ray lands within 3 of the probe hit, or after
 							// 10 seconds regardless.
-							if((hitInfo.point - dummyPoint).magnitude < 3 || jumpTimer > 10){
+							if((hitInfo.point - aimPoint).magnitude < 3 || jumpTimer > 10){
 								if(debug) print("jumping");
 								jumping = true;
 								GetComponent<Animator>().SetBool("jumping", true);
@@ -130,11 +130,11 @@ public class JumpFinding : MonoBehaviour {
 				if((hitInfo.point - goal.transform.position).magnitude <= 10){
 					if(debug) print("goal found");
 					cam.GetComponent<TestAICameraSmooth> ().UpdateTargetRotation(Quaternion.LookRotation(hitInfo.point - cam.transform.position));
-					dummyPoint = hitInfo.point;
+					aimPoint = hitInfo.point;
 					Physics.Raycast (cam.transform.position, cam.transform.forward, out hitInfo)  ;
 					// After aiming, the AI shoots when it is within 1 of the goal point, then
 					// retargets or idles once no block remains.
-					if((hitInfo.point - dummyPoint).magnitude < 1){
+					if((hitInfo.point - aimPoint).magnitude < 1){
 						if(CheckViableTargets()){
 							targetObject = FindTargetGameObject ();
 						}
@@ -162,20 +162,20 @@ public class JumpFinding : MonoBehaviour {
 						else{
 							if(debug) print("jump find");
 							GetComponent<Animator>().SetFloat("MovementY", 0);
-							dummyObject.transform.position = ((goal.transform.position - transform.position) / 2) + transform.position;
-							dummyObject.transform.up = transform.up;
+							pointFind.transform.position = ((goal.transform.position - transform.position) / 2) + transform.position;
+							pointFind.transform.up = transform.up;
 
 
-							if(Mathf.Abs(dummyObject.transform.position.x) < 16 && Mathf.Abs(dummyObject.transform.position.y) < 16 && Mathf.Abs(dummyObject.transform.position.z) < 16){
-								dummyObject.transform.Translate(dummyObject.transform.up * 32, Space.World);
+							if(Mathf.Abs(pointFind.transform.position.x) < 16 && Mathf.Abs(pointFind.transform.position.y) < 16 && Mathf.Abs(pointFind.transform.position.z) < 16){
+								pointFind.transform.Translate(pointFind.transform.up * 32, Space.World);
 							}
 
-							Physics.Raycast (dummyObject.transform.position, dummyObject.transform.up, out hitInfo, Mathf.Infinity);
+							Physics.Raycast (pointFind.transform.position, pointFind.transform.up, out hitInfo, Mathf.Infinity);
 							cam.GetComponent<TestAICameraSmooth> ().UpdateTargetRotation(Quaternion.LookRotation(hitInfo.point - cam.transform.position));
-							dummyPoint = hitInfo.point;
-							Physics.Raycast (dummyObject.transform.position, cam.transform.forward, out hitInfo, Mathf.Infinity) ;
-							if(debug) print("jump find: jumpTimer " + jumpTimer + " magnitude: " +(hitInfo.point - dummyPoint).magnitude);
-							if((hitInfo.point - dummyPoint).magnitude < 3 || jumpTimer > 10){
+							aimPoint = hitInfo.point;
+							Physics.Raycast (pointFind.transform.position, cam.transform.forward, out hitInfo, Mathf.Infinity) ;
+							if(debug) print("jump find: jumpTimer " + jumpTimer + " magnitude: " +(hitInfo.point - aimPoint).magnitude);
+							if((hitInfo.point - aimPoint).magnitude < 3 || jumpTimer > 10){
 								if(debug) print("jumping");
 								jumping = true;
 								GetComponent<Animator>().SetBool("jumping", true);
@@ -192,7 +192,7 @@ public class JumpFinding : MonoBehaviour {
 	}
 
 	void OnDestroy () {
-		Destroy (dummyObject);
+		Destroy (pointFind);
 	}
 
 	/// <summary>
@@ -216,13 +216,13 @@ public class JumpFinding : MonoBehaviour {
 	/// Nearest free block. With none free, index 0 is returned, and an empty list throws.
 	/// </summary>
 	public GameObject FindTargetGameObject(){
-		int storedInt = 0;
+		int nearestIndex = 0;
 		int i = 0;
 		float minDist = -1;
 		// Seeds minDist from the first free block so that the -1 start never wins.
 		for(int j = 0; j < targetObjects.Count; j++){
 			if(!targetObjects[j].GetComponent<TreasureTroveToken>().inTrove){
-				storedInt = j;
+				nearestIndex = j;
 				minDist = (targetObjects[j].transform.position - transform.position).magnitude;
 				break;
 			}
@@ -230,12 +230,12 @@ public class JumpFinding : MonoBehaviour {
 
 		foreach(GameObject targetObject in targetObjects){
 			if( (targetObject.transform.position - transform.position).magnitude < minDist && !targetObject.GetComponent<TreasureTroveToken>().inTrove){
-				storedInt = i;
+				nearestIndex = i;
 				minDist = (targetObject.transform.position - transform.position).magnitude;
 			} 
 			i += 1;
 		}
-		return targetObjects[storedInt];
+		return targetObjects[nearestIndex];
 	}
 
 		

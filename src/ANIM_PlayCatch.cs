@@ -13,7 +13,7 @@ public class ANIM_PlayCatch : MonoBehaviour
 
     private RaycastHit hit;
 
-    private GameObject dummy, dummy2;
+    private GameObject firstRivet, secondRivet;
 
     public Vector3 point;
 
@@ -67,39 +67,39 @@ public class ANIM_PlayCatch : MonoBehaviour
         print(hit.collider.gameObject);
         if (!input)
         {
-            dummy = Instantiate(rivetExemplar);
+            firstRivet = Instantiate(rivetExemplar);
             // incInt never increases, so every rivet gets the same name suffix.
-            dummy.name = gameObject.name + incInt;
+            firstRivet.name = gameObject.name + incInt;
 
-            dummy.transform.position = hit.point;
-            dummy.transform.rotation = Quaternion.LookRotation(hit.normal);
-            dummy.GetComponent<BoxCollider>().isTrigger = true;
-            dummy.GetComponent<Projectile>().rivetedObject = hit.collider.gameObject;
-            dummy.GetComponent<Projectile>().connected = true;
-            dummy.AddComponent<FixedJoint>();
-            dummy.GetComponent<Gravity>().mobile = true;
+            firstRivet.transform.position = hit.point;
+            firstRivet.transform.rotation = Quaternion.LookRotation(hit.normal);
+            firstRivet.GetComponent<BoxCollider>().isTrigger = true;
+            firstRivet.GetComponent<Projectile>().rivetedObject = hit.collider.gameObject;
+            firstRivet.GetComponent<Projectile>().connected = true;
+            firstRivet.AddComponent<FixedJoint>();
+            firstRivet.GetComponent<Gravity>().mobile = true;
             // The hit object needs a Rigidbody. Without one the joint attaches to the world.
-            dummy.GetComponent<FixedJoint>().connectedBody = hit.collider.gameObject.GetComponent<Rigidbody>();
-            dummy.GetComponent<Projectile>().player = gameObject;
+            firstRivet.GetComponent<FixedJoint>().connectedBody = hit.collider.gameObject.GetComponent<Rigidbody>();
+            firstRivet.GetComponent<Projectile>().player = gameObject;
             lookRotation = Quaternion.LookRotation(point - transform.position);
         }
         else
         {
-            dummy2 = Instantiate(rivetExemplar);
-            dummy2.name = gameObject.name + incInt;
-            dummy2.transform.position = hit.point;
-            dummy2.transform.rotation = Quaternion.LookRotation(hit.normal);
-            dummy2.GetComponent<BoxCollider>().isTrigger = true;
-            dummy2.GetComponent<Projectile>().rivetedObject = hit.collider.gameObject;
-            dummy2.GetComponent<Projectile>().connected = true;
-            dummy2.AddComponent<FixedJoint>();
-            dummy2.GetComponent<FixedJoint>().connectedBody = hit.collider.gameObject.GetComponent<Rigidbody>();
+            secondRivet = Instantiate(rivetExemplar);
+            secondRivet.name = gameObject.name + incInt;
+            secondRivet.transform.position = hit.point;
+            secondRivet.transform.rotation = Quaternion.LookRotation(hit.normal);
+            secondRivet.GetComponent<BoxCollider>().isTrigger = true;
+            secondRivet.GetComponent<Projectile>().rivetedObject = hit.collider.gameObject;
+            secondRivet.GetComponent<Projectile>().connected = true;
+            secondRivet.AddComponent<FixedJoint>();
+            secondRivet.GetComponent<FixedJoint>().connectedBody = hit.collider.gameObject.GetComponent<Rigidbody>();
             // Each rivet attracts the other, and only after both exist is gravity turned on.
-            dummy2.GetComponent<Gravity>().attractedTo = dummy;
-            dummy.GetComponent<Gravity>().attractedTo = dummy2;
-            dummy2.GetComponent<Projectile>().player = gameObject;
-            dummy2.GetComponent<Gravity>().on = true;
-            dummy.GetComponent<Gravity>().on = true;
+            secondRivet.GetComponent<Gravity>().attractedTo = firstRivet;
+            firstRivet.GetComponent<Gravity>().attractedTo = secondRivet;
+            secondRivet.GetComponent<Projectile>().player = gameObject;
+            secondRivet.GetComponent<Gravity>().on = true;
+            firstRivet.GetComponent<Gravity>().on = true;
             // Rivets of other shooters are removed, so only this shooter's pair remains.
             foreach (GameObject b in GameObject.FindGameObjectsWithTag("Rivet"))
             {

@@ -16,7 +16,7 @@ public class ANIM_block_slam : MonoBehaviour
 
     public GameObject rivetExemplar;
 
-    private GameObject dummy, dummy2;
+    private GameObject firstRivet, secondRivet;
 
     private Vector3 point;
 
@@ -44,15 +44,15 @@ public class ANIM_block_slam : MonoBehaviour
         {
             transform.rotation = lookRotation;
             Physics.Raycast(transform.position, transform.forward, out hit, Mathf.Infinity);
-            dummy = Instantiate(rivetExemplar);
-            dummy.transform.position = hit.point;
-            dummy.transform.rotation = Quaternion.LookRotation(hit.normal);
-            dummy.AddComponent<FixedJoint>();
-            dummy.GetComponent<FixedJoint>().connectedBody = hit.collider.gameObject.GetComponent<Rigidbody>();
-            dummy.GetComponent<Projectile>().rivetedObject = block;
-            dummy.GetComponent<Projectile>().connected = true;
-            dummy.GetComponent<Gravity>().mobile = true; //a dire mistake indeed, for the fixed rope
-            dummy.GetComponent<BoxCollider>().isTrigger = true;
+            firstRivet = Instantiate(rivetExemplar);
+            firstRivet.transform.position = hit.point;
+            firstRivet.transform.rotation = Quaternion.LookRotation(hit.normal);
+            firstRivet.AddComponent<FixedJoint>();
+            firstRivet.GetComponent<FixedJoint>().connectedBody = hit.collider.gameObject.GetComponent<Rigidbody>();
+            firstRivet.GetComponent<Projectile>().rivetedObject = block;
+            firstRivet.GetComponent<Projectile>().connected = true;
+            firstRivet.GetComponent<Gravity>().mobile = true; //a dire mistake indeed, for the fixed rope
+            firstRivet.GetComponent<BoxCollider>().isTrigger = true;
 
             // Casting from the target away from the block finds the surface for the second rivet.
             // The point is stored here, and the next aim uses it.
@@ -66,24 +66,24 @@ public class ANIM_block_slam : MonoBehaviour
         {
             transform.rotation = lookRotation;
             Physics.Raycast(transform.position, transform.forward, out hit, Mathf.Infinity);
-            dummy2 = Instantiate(rivetExemplar);
-            dummy2.transform.position = hit.point;
-            dummy2.transform.rotation = Quaternion.LookRotation(hit.normal);
-            dummy2.AddComponent<FixedJoint>();
-            dummy2.GetComponent<FixedJoint>().connectedBody = hit.collider.gameObject.GetComponent<Rigidbody>();
-            dummy2.GetComponent<Projectile>().connected = true;
-            dummy2.GetComponent<BoxCollider>().isTrigger = true;
+            secondRivet = Instantiate(rivetExemplar);
+            secondRivet.transform.position = hit.point;
+            secondRivet.transform.rotation = Quaternion.LookRotation(hit.normal);
+            secondRivet.AddComponent<FixedJoint>();
+            secondRivet.GetComponent<FixedJoint>().connectedBody = hit.collider.gameObject.GetComponent<Rigidbody>();
+            secondRivet.GetComponent<Projectile>().connected = true;
+            secondRivet.GetComponent<BoxCollider>().isTrigger = true;
             // Each rivet attracts the other, and both are turned on together.
-            dummy2.GetComponent<Gravity>().attractedTo = dummy;
-            dummy.GetComponent<Gravity>().attractedTo = dummy2;
-            dummy2.GetComponent<Gravity>().on = true;
-            dummy.GetComponent<Gravity>().on = true;
+            secondRivet.GetComponent<Gravity>().attractedTo = firstRivet;
+            firstRivet.GetComponent<Gravity>().attractedTo = secondRivet;
+            secondRivet.GetComponent<Gravity>().on = true;
+            firstRivet.GetComponent<Gravity>().on = true;
 
             Physics.Raycast(target.transform.position, target.transform.position - block.transform.position, out hit, Mathf.Infinity);
             print(hit.collider.gameObject);
             point = hit.point;
             // lookTarget stays false, so every later press runs this branch again and re-links
-            // dummy to a new rivet.
+            // firstRivet to a new rivet.
             lookRotation = Quaternion.LookRotation(point - transform.position);
             lookTarget = false;
         }

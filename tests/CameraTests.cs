@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 13: looking around.
+// Looking around.
 public class CameraTests : Scene
 {
     static float Pitch(Transform t)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 20 to 24: the cutscene scripts.
+// The cutscene scripts.
 public class CutsceneTests : Scene
 {
     static GameObject RivetPrefab()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 and 14: pausing input, and flags.
+// Pausing input, and flags.
 public class FlagTests : Scene
 {
     static GameObject Flag(Vector3 position)

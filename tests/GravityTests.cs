@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6, 7, 11 and 12: cube-world gravity, a character on the cube, knocking it over, GravJump.
+// Cube-world gravity, a character on the cube, knocking it over, GravJump.
 public class GravityTests : Scene
 {
     static GameObject Cube()

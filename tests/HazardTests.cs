@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 17: fire and piranhas.
+// Fire and piranhas.
 public class HazardTests : Scene
 {
     static GameObject Runner(string name, Vector3 position)

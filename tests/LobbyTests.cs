@@ -6,7 +6,7 @@ using UnityEngine.Networking;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 16: the network lobby.
+// The network lobby.
 public class LobbyTests : Scene
 {
     [Fact]

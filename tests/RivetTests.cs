@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 4: firing rivets, pairing them, removing them, and the view switch.
+// Firing rivets, pairing them, removing them, and the view switch.
 public class RivetTests : Scene
 {
     readonly Arena arena;

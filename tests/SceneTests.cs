@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 and 19: the jump scene, the dance floor, the flickering light and the toy spawner.
+// The jump scene, the dance floor, the flickering light and the toy spawner.
 public class SceneTests : Scene
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8, 9 and 10: the AI player, scoring in a goal, scoring by holding a cube in the goal zone.
+// The AI player, scoring in a goal, scoring by holding a cube in the goal zone.
 public class ScoringTests : Scene
 {
     readonly Arena arena;

@@ -8,7 +8,6 @@ public class CameraRotation : MonoBehaviour {
 
 	float testAngle;
 	Vector3 testVector;
-	Quaternion testRotation;
 
 	public GameObject neck;
 	bool lateral;
@@ -64,9 +63,8 @@ public class CameraRotation : MonoBehaviour {
 
 		camRotationX = Quaternion.Euler (0, -cam.transform.localEulerAngles.z, 0);
 		// Keeps only the camera's pitch, dropping yaw and roll after the jump.
-		testRotation = Quaternion.Euler (cam.transform.localEulerAngles.x, 0, 0);
-		camRotationY = testRotation;
-		// Overwrites the yaw computed two lines above, so yaw ends at identity.
+		camRotationY = Quaternion.Euler (cam.transform.localEulerAngles.x, 0, 0);
+		// Overwrites the yaw computed above, so yaw ends at identity.
 		camRotationX = Quaternion.Euler(Vector3.zero);
 		jumping = false;
 			

@@ -7,7 +7,6 @@ public class RagdollCamera : MonoBehaviour {
 	public GameObject cam;
 	float testAngle;
 	Vector3 testVector;
-	Quaternion testRotation;
 	public GameObject neck;
 	bool lateral;
 	public GameObject headGyro;
@@ -89,8 +88,7 @@ public class RagdollCamera : MonoBehaviour {
 	}
 
 	public void RealignCamera(Quaternion targetRotation){
-		testRotation = Quaternion.Euler(cam.transform.localEulerAngles.x, 0, 0);
-		camRotationY = testRotation;
+		camRotationY = Quaternion.Euler(cam.transform.localEulerAngles.x, 0, 0);
 		camRotationX = Quaternion.Euler(Vector3.zero);
         jumping = false;
 	}
